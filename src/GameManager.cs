@@ -1276,7 +1276,7 @@ public class GameManager : MonoBehaviour
 
         PauseGame();
 
-        losePanel.SetTrigger("WinForward");
+        winPanel.SetTrigger("WinForward");
         levelTimer.PauseCountdown();
 
         // Display game UI
