@@ -56,8 +56,14 @@ public abstract class GameTest : IDisposable
     protected static void Open(string command, int move = -1)
     {
         Do(command);
-        Until(() => Pm.activeSequence.Count == 1);
-        if (move >= 0) Pm.activeSequence[0] = move;
+        if (move >= 0) NextRound(move);
+    }
+
+    /// <summary>Runs until the next round's move is added, then makes the round these moves.</summary>
+    protected static void NextRound(params int[] moves)
+    {
+        Until(() => Pm.activeSequence.Count == moves.Length);
+        for (int i = 0; i < moves.Length; i++) Pm.activeSequence[i] = moves[i];
     }
 
     /// <summary>The right answer to the move asked for: a tap for a jab, its swipe for the others.</summary>
