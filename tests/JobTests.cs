@@ -16,6 +16,7 @@ public class JobTests : GameTest
         Assert.Contains("simon " + new[] { "LeftHook", "RightHook", "LeftJab", "RightJab", "Uppercut", "Duck" }[move], Game.Screen());
         Assert.Contains(Scenes.Moves[move] + "Target", Game.Screen());
         Answer();
+        Assert.Contains(Scenes.Moves[move] + "Perfect EffectActive", Game.Screen());
         Assert.Contains("♪ coach: Begin!", heard.ToString());
         Assert.Contains("♪ coach: Your turn!", heard.ToString());
         Assert.Contains("♪ " + Scenes.Moves[move] + " punch", heard.ToString());
@@ -45,7 +46,10 @@ public class JobTests : GameTest
     {
         Open("arcade");
         WaitForInput();
-        Game.Run(2.6f);
+        Game.Run(2.2f);
+        Assert.DoesNotContain("slowSpeechBubble", Game.Screen());
+        Assert.DoesNotContain("♪ timer warning", heard.ToString());
+        Game.Run(0.4f);
         Assert.Contains("slowSpeechBubble", Game.Screen());
         Assert.Contains("slowSpeechText: Too slow!", Game.Screen());
         Game.Run(1f);
@@ -207,7 +211,7 @@ public class JobTests : GameTest
             progress += Game.Find<LoadingBar>()?.progressText.text + " ";
         }
         Assert.StartsWith("0% 33% 67% 100%", progress);
-        Find<LevelLoad>().OpenLevelDelay();
+        Game.Find<LevelLoad>().OpenLevelDelay();
         Game.Run(1.4f);
         Assert.Equal("MainMenu", Game.Scene);
         Game.Run(0.2f);
@@ -215,8 +219,6 @@ public class JobTests : GameTest
         Do("menu");
         Assert.Equal("MainMenu", Game.Scene);
     }
-
-    static T Find<T>() where T : Object { return Game.Find<T>(); }
 
     [Fact]
     public void MusicKeptAcrossScenesAndMuteButtons()

@@ -88,6 +88,7 @@ public class MoveTests : GameTest
         Assert.Equal(3 + 6 + 9 + 12 + 15 + 15, Gm.scoreValue);
         Assert.Equal(60, PlayerPrefs.GetInt("HighScore"));
         Assert.Equal("6", Gm.multiplierUIText.text);
+        Assert.Equal(Gm.multiplierColour5, Gm.multiplierPerfect.color);
         Do("restart");
         Answer();
         Assert.Equal(3, Gm.scoreValue);
