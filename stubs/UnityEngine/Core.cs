@@ -16,7 +16,6 @@ namespace UnityEngine
     {
         public static float Floor(float f) { return (float)Math.Floor(f); }
         public static float Abs(float f) { return Math.Abs(f); }
-        public static float Min(float a, float b) { return Math.Min(a, b); }
         public static float Clamp01(float value) { return Math.Clamp(value, 0f, 1f); }
     }
 

@@ -104,7 +104,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } }
         internal bool awoken, started;
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
@@ -231,7 +230,7 @@ namespace UnityEngine
 
             if (pendingAsync != null && pendingAsync.progress < 0.9f)
             {
-                pendingAsync.progress = Mathf.Min(0.9f, pendingAsync.progress + 0.3f);
+                pendingAsync.progress = Math.Min(0.9f, pendingAsync.progress + 0.3f);
             }
             else if (pendingAsync != null)
             {
@@ -253,8 +252,7 @@ namespace UnityEngine
                 if (target.activeInHierarchy) Send(target.components, "OnMouseUp");
             }
 
-            List<MonoBehaviour> live = Live();
-            foreach (MonoBehaviour b in live)
+            foreach (MonoBehaviour b in Live())
             {
                 if (!b.started && Running(b))
                 {
@@ -266,7 +264,8 @@ namespace UnityEngine
             {
                 if (b.started && Running(b)) Call(b, "Update");
             }
-            foreach (Animator a in objects.SelectMany(go => go.components).OfType<Animator>().ToList())
+            List<Animator> animators = objects.SelectMany(go => go.components).OfType<Animator>().ToList();
+            foreach (Animator a in animators)
             {
                 if (a.gameObject.activeInHierarchy) a.SeenFromUpdate();
             }
@@ -278,7 +277,7 @@ namespace UnityEngine
             }
             coroutines.RemoveAll(co => co.done);
 
-            foreach (Animator a in objects.SelectMany(go => go.components).OfType<Animator>().ToList())
+            foreach (Animator a in animators)
             {
                 if (a.gameObject.activeInHierarchy && a.enabled) a.Advance();
             }
