@@ -190,8 +190,6 @@ public class GameManager : MonoBehaviour
                 Debug.Log("Missed shot!");
                 coachFeedback.text = coachMissQuotes[UnityEngine.Random.Range(0, coachMissQuotes.Length)];
 
-                StartCoroutine(UpdateMissPatience());
-
                 // Update animation                
                 selectedButton = phaseManager.activeSequence[phaseManager.positionInSequence];
 
@@ -202,7 +200,6 @@ public class GameManager : MonoBehaviour
                     coachFeedback.text = coachHookQuotes[UnityEngine.Random.Range(0, coachHookQuotes.Length)];
                     streakValue = 0;
                     hitValue = 0;
-                    StartCoroutine(UpdateMissPatience());
 
                     feedbackManager.feedbackMiss[0].SetTrigger("EffectActive");
 
@@ -216,7 +213,6 @@ public class GameManager : MonoBehaviour
                     coachFeedback.text = coachHookQuotes[UnityEngine.Random.Range(0, coachHookQuotes.Length)];
                     streakValue = 0;
                     hitValue = 0;
-                    StartCoroutine(UpdateMissPatience());
 
                     // The indices of feedbackMiss, feedbackSloppy and feedbackPerfect follow the
                     // move numbers 0 to 5.
@@ -227,6 +223,8 @@ public class GameManager : MonoBehaviour
                 }
                 else if (selectedButton == 2)
                 {
+                    StartCoroutine(UpdateMissPatience());
+
                     if (sloppyCheck == true)
                     {
                         phaseManager.simon.SetTrigger("LeftJabHit");
@@ -246,7 +244,9 @@ public class GameManager : MonoBehaviour
                 }
                 else if (selectedButton == 3)
                 {
-                    if (sloppyCheck == false)
+                    StartCoroutine(UpdateMissPatience());
+
+                    if (sloppyCheck == true)
                     {
                         phaseManager.simon.SetTrigger("RightJabHit");
                         if (jabCheck == false)
@@ -270,7 +270,6 @@ public class GameManager : MonoBehaviour
                     coachFeedback.text = coachUppercutQuotes[UnityEngine.Random.Range(0, coachUppercutQuotes.Length)];
                     streakValue = 0;
                     hitValue = 0;
-                    StartCoroutine(UpdateMissPatience());
 
                     feedbackManager.feedbackMiss[4].SetTrigger("EffectActive");
 
@@ -284,7 +283,6 @@ public class GameManager : MonoBehaviour
                     coachFeedback.text = coachDuckQuotes[UnityEngine.Random.Range(0, coachDuckQuotes.Length)];
                     streakValue = 0;
                     hitValue = 0;
-                    StartCoroutine(UpdateMissPatience());
 
                     feedbackManager.feedbackMiss[5].SetTrigger("EffectActive");
                     

@@ -58,15 +58,17 @@ public class MoveTests : GameTest
         Assert.Equal(1 + 3 + 6, Gm.scoreValue);
     }
 
-    [Fact]
-    public void BackgroundTapCountsAgainstTheExpectedMove()
+    [Theory]
+    [InlineData(2, "Tap for a jab!")]
+    [InlineData(0, "Swipe across for a hook!")]
+    public void BackgroundTapCountsAgainstTheExpectedMoveOnce(int move, string quote)
     {
-        Open("arcade", 2);
+        Open("arcade", move);
         WaitForInput();
         Do("miss");
         Assert.Equal(7, Gm.patienceValue);
         Assert.Equal(0, Gm.scoreValue);
-        Assert.Equal("Tap for a jab!", Gm.coachFeedback.text);
+        Assert.Equal(quote, Gm.coachFeedback.text);
         Assert.True(Pm.inputComplete);
     }
 
