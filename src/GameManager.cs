@@ -323,14 +323,14 @@ public class GameManager : MonoBehaviour
                     hitValue = 3;
 
                     // Must start before UpdateScore so the raised multiplier applies to this hit.
-                    StartCoroutine(UpdateMultipler());
+                    StartCoroutine(UpdateMultiplier());
                     StartCoroutine(UpdateScore());
 
                     phaseManager.simon.SetTrigger("LeftHookHit");
 
                     leftHookPerfect.SetTrigger("PunchActive");
 
-                    // Tints the perfect effect with the colour UpdateMultipler just chose for the
+                    // Tints the perfect effect with the colour UpdateMultiplier just chose for the
                     // new streak.
                     feedbackManager.feedbackPerfect[0].GetComponent<Image>().color = activeMultiplierColour;
 
@@ -387,7 +387,7 @@ public class GameManager : MonoBehaviour
                     streakValue++;
                     hitValue = 3;
 
-                    StartCoroutine(UpdateMultipler());
+                    StartCoroutine(UpdateMultiplier());
                     StartCoroutine(UpdateScore());
 
                     phaseManager.simon.SetTrigger("RightHookHit");
@@ -491,7 +491,7 @@ public class GameManager : MonoBehaviour
 
                     // This also runs when the jab missed. In that case the streak is already 0, so
                     // the multiplier and colour keep their previous values.
-                    StartCoroutine(UpdateMultipler());
+                    StartCoroutine(UpdateMultiplier());
                     StartCoroutine(UpdateScore());
                 }
             }
@@ -562,7 +562,7 @@ public class GameManager : MonoBehaviour
                     }
                     phaseManager.inputOn = true;
 
-                    StartCoroutine(UpdateMultipler());
+                    StartCoroutine(UpdateMultiplier());
                     StartCoroutine(UpdateScore());
                 }
             }
@@ -596,7 +596,7 @@ public class GameManager : MonoBehaviour
                     streakValue++;
                     hitValue = 3;
 
-                    StartCoroutine(UpdateMultipler());
+                    StartCoroutine(UpdateMultiplier());
                     StartCoroutine(UpdateScore());
 
                     phaseManager.simon.SetTrigger("UppercutHit");
@@ -659,7 +659,7 @@ public class GameManager : MonoBehaviour
                     streakValue++;
                     hitValue = 3;
 
-                    StartCoroutine(UpdateMultipler());
+                    StartCoroutine(UpdateMultiplier());
                     StartCoroutine(UpdateScore());
 
                     phaseManager.simon.SetTrigger("DuckHit");
@@ -842,7 +842,7 @@ public class GameManager : MonoBehaviour
     /// score uses the new multiplier. Example: the third perfect in a row sets the multiplier to 3
     /// and scores 3 * 3 = 9.
     /// </summary>
-    private IEnumerator UpdateMultipler()
+    private IEnumerator UpdateMultiplier()
     {
         // From streak 5 upward the multiplier stays capped at 5.
         if (streakValue >= 5)
