@@ -982,11 +982,11 @@ public class GameManager : MonoBehaviour
         comboTimer.timerActive = false;
         levelTimer.timerActive = false;
 
-        foreach (SpriteRenderer i in phaseManager.punches)
+        foreach (SpriteRenderer punch in phaseManager.punches)
         {
-            if (i.gameObject.activeSelf == true)
+            if (punch.gameObject.activeSelf == true)
             {
-                i.gameObject.SetActive(false);
+                punch.gameObject.SetActive(false);
             }
         }
 
@@ -1152,14 +1152,14 @@ public class GameManager : MonoBehaviour
                 feedbackSpeechBubble.speed = feedbackSpeechBubble.speed * 1.25f;
                 comboTimer.slowSpeechBubble.speed = comboTimer.slowSpeechBubble.speed * 1.25f;
 
-                foreach (Animator i in phaseManager.demos)
+                foreach (Animator demo in phaseManager.demos)
                 {
-                    i.speed = i.speed * 1.25f;
+                    demo.speed = demo.speed * 1.25f;
                 }
 
-                foreach (Animator i in feedbackManager.feedbackMiss)
+                foreach (Animator miss in feedbackManager.feedbackMiss)
                 {
-                    i.speed = i.speed * 1.25f;
+                    miss.speed = miss.speed * 1.25f;
                 }
 
                 // feedbackSloppy and feedbackPerfect are indexed with the length of feedbackMiss,
@@ -1188,14 +1188,14 @@ public class GameManager : MonoBehaviour
                 feedbackSpeechBubble.speed = feedbackSpeechBubble.speed * 1.25f;
                 comboTimer.slowSpeechBubble.speed = comboTimer.slowSpeechBubble.speed * 1.25f;
 
-                foreach (Animator i in phaseManager.demos)
+                foreach (Animator demo in phaseManager.demos)
                 {
-                    i.speed = i.speed * 1.25f;
+                    demo.speed = demo.speed * 1.25f;
                 }
 
-                foreach (Animator i in feedbackManager.feedbackMiss)
+                foreach (Animator miss in feedbackManager.feedbackMiss)
                 {
-                    i.speed = i.speed * 1.25f;
+                    miss.speed = miss.speed * 1.25f;
                 }
 
                 for (int i = 0; i < feedbackManager.feedbackMiss.Length; i++)
@@ -1222,14 +1222,14 @@ public class GameManager : MonoBehaviour
                 feedbackSpeechBubble.speed = feedbackSpeechBubble.speed * 1.25f;
                 comboTimer.slowSpeechBubble.speed = comboTimer.slowSpeechBubble.speed * 1.25f;
 
-                foreach (Animator i in phaseManager.demos)
+                foreach (Animator demo in phaseManager.demos)
                 {
-                    i.speed = i.speed * 1.25f;
+                    demo.speed = demo.speed * 1.25f;
                 }
 
-                foreach (Animator i in feedbackManager.feedbackMiss)
+                foreach (Animator miss in feedbackManager.feedbackMiss)
                 {
-                    i.speed = i.speed * 1.25f;
+                    miss.speed = miss.speed * 1.25f;
                 }
 
                 for (int i = 0; i < feedbackManager.feedbackMiss.Length; i++)
