@@ -41,8 +41,6 @@ public class GameManager : MonoBehaviour
     [HideInInspector] public int failValue = 0;
 
     // Controls
-    private Vector3 desiredPosition;
-
     private bool swipeLeft = false;
     private bool swipeRight = false;
     private bool swipeUp = false;
