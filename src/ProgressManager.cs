@@ -1098,9 +1098,9 @@ public class ProgressManager : MonoBehaviour
             semiStar.SetActive(false);
         }
 
-        foreach (GameObject semiLevel in semiStars3)
+        foreach (GameObject semiStar in semiStars3)
         {
-            semiLevel.SetActive(false);
+            semiStar.SetActive(false);
         }
 
         foreach (GameObject semiStar in semiStars4)
