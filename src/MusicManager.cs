@@ -10,7 +10,7 @@ public class MusicManager : MonoBehaviour
 	public AudioSource sfxSource;
 	public AudioSource coachSource;
 	public AudioSource timerSource;
-	Scene sceneName;
+	Scene activeScene;
 	MusicMute musicMute;
 	
 
@@ -25,8 +25,8 @@ public class MusicManager : MonoBehaviour
 
 	void OnLevelWasLoaded ()
 	{
-		sceneName = SceneManager.GetActiveScene ();
-		switch (sceneName.name) {
+		activeScene = SceneManager.GetActiveScene ();
+		switch (activeScene.name) {
 		case "MainMenu":
 			musicMute = FindObjectOfType<MusicMute>();
 
@@ -87,8 +87,8 @@ public class MusicManager : MonoBehaviour
 			PlayerPrefs.SetString ("MuteMusic", "MuteOff");
 		}
 
-		sceneName = SceneManager.GetActiveScene ();
-		switch (sceneName.name) {
+		activeScene = SceneManager.GetActiveScene ();
+		switch (activeScene.name) {
 		case "Splash":
 			musicSource.volume = 0f;
 			break;
@@ -112,8 +112,8 @@ public class MusicManager : MonoBehaviour
 			PlayerPrefs.SetString ("MuteSFX", "MuteOff");
 		}
 
-		sceneName = SceneManager.GetActiveScene ();
-		switch (sceneName.name) {
+		activeScene = SceneManager.GetActiveScene ();
+		switch (activeScene.name) {
 		case "CoachSimon":
 			sfxSource.volume = 0.2f;
 			coachSource.volume = 1f;
@@ -130,8 +130,8 @@ public class MusicManager : MonoBehaviour
 			PlayerPrefs.SetString ("MuteMusic", "MuteOn");
 		}
 
-		sceneName = SceneManager.GetActiveScene ();
-		switch (sceneName.name) {
+		activeScene = SceneManager.GetActiveScene ();
+		switch (activeScene.name) {
 		case "Splash":
 			musicSource.volume = 0f;
 			break;
@@ -155,8 +155,8 @@ public class MusicManager : MonoBehaviour
 			PlayerPrefs.SetString ("MuteSFX", "MuteOn");
 		}
 
-		sceneName = SceneManager.GetActiveScene ();
-		switch (sceneName.name) {
+		activeScene = SceneManager.GetActiveScene ();
+		switch (activeScene.name) {
 		case "MainMenu":
 			break;
 

@@ -8,7 +8,7 @@ public class MusicMute : MonoBehaviour
 	public AudioSource musicSource;
 	public AudioSource sfxSource;
 	public AudioSource voiceSource;
-	Scene sceneName;
+	Scene activeScene;
 
 	public void PlayMusic ()
 	{
@@ -18,8 +18,8 @@ public class MusicMute : MonoBehaviour
 			PlayerPrefs.SetString ("MuteMusic", "MuteOff");
 		}
 
-		sceneName = SceneManager.GetActiveScene ();
-		switch (sceneName.name) {
+		activeScene = SceneManager.GetActiveScene ();
+		switch (activeScene.name) {
 
 		case "MainMenu":
 			Debug.Log ("Chillin in the menu");
@@ -45,8 +45,8 @@ public class MusicMute : MonoBehaviour
 			PlayerPrefs.SetString ("MuteSFX", "MuteOff");
 		}
 
-		sceneName = SceneManager.GetActiveScene ();
-		switch (sceneName.name) {
+		activeScene = SceneManager.GetActiveScene ();
+		switch (activeScene.name) {
 
 		case "CoachSimon":
 			Debug.Log ("In da Gym");
@@ -64,8 +64,8 @@ public class MusicMute : MonoBehaviour
 			PlayerPrefs.SetString ("MuteMusic", "MuteOn");
 		}
 
-		sceneName = SceneManager.GetActiveScene ();
-		switch (sceneName.name) {
+		activeScene = SceneManager.GetActiveScene ();
+		switch (activeScene.name) {
 
 		case "MainMenu":
 			Debug.Log ("Chillin in the menu");
@@ -89,9 +89,9 @@ public class MusicMute : MonoBehaviour
 			PlayerPrefs.SetString ("MuteSFX", "MuteOn");
 		}
 
-		sceneName = SceneManager.GetActiveScene ();
+		activeScene = SceneManager.GetActiveScene ();
 
-		switch (sceneName.name) {
+		switch (activeScene.name) {
 
 		case "MainMenu":
 			break;
