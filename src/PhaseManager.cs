@@ -257,10 +257,10 @@ public class PhaseManager : MonoBehaviour
     /// Sets "IdleActive" after displayDelay. Several of these may run at once, and whichever
     /// finishes last decides the final value.
     /// </summary>
-    private IEnumerator DisplayWait(bool waitCheck)
+    private IEnumerator DisplayWait(bool idleActive)
     {
         yield return new WaitForSeconds(displayDelay);
-        simon.SetBool("IdleActive", waitCheck);
+        simon.SetBool("IdleActive", idleActive);
     }
 
     public void InputPhase()
