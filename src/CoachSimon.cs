@@ -95,27 +95,27 @@ public class CoachSimon : MonoBehaviour {
         pulseCommand = leftHookCommand.gameObject.GetComponent<PulseCommand>();
         // Zero scale and zero delay put each command back at its start state, so it grows again
         // the next time it is shown.
-        pulseCommand.transform.localScale = new Vector3(0, 0, 0);
+        pulseCommand.transform.localScale = Vector3.zero;
         pulseCommand.textGrowDelay = 0;
 
         pulseCommand = rightHookCommand.gameObject.GetComponent<PulseCommand>();
-        pulseCommand.transform.localScale = new Vector3(0, 0, 0);
+        pulseCommand.transform.localScale = Vector3.zero;
         pulseCommand.textGrowDelay = 0;
 
         pulseCommand = leftjabCommand.gameObject.GetComponent<PulseCommand>();
-        pulseCommand.transform.localScale = new Vector3(0, 0, 0);
+        pulseCommand.transform.localScale = Vector3.zero;
         pulseCommand.textGrowDelay = 0;
 
         pulseCommand = rightJabCommand.gameObject.GetComponent<PulseCommand>();
-        pulseCommand.transform.localScale = new Vector3(0, 0, 0);
+        pulseCommand.transform.localScale = Vector3.zero;
         pulseCommand.textGrowDelay = 0;
 
         pulseCommand = uppercutCommand.gameObject.GetComponent<PulseCommand>();
-        pulseCommand.transform.localScale = new Vector3(0, 0, 0);
+        pulseCommand.transform.localScale = Vector3.zero;
         pulseCommand.textGrowDelay = 0;
 
         pulseCommand = duckCommand.gameObject.GetComponent<PulseCommand>();
-        pulseCommand.transform.localScale = new Vector3(0, 0, 0);
+        pulseCommand.transform.localScale = Vector3.zero;
         pulseCommand.textGrowDelay = 0;
     }
 }
